@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GroundController : MonoBehaviour {
+	public GameObject[] availableRooms;
+
+	public GameObject[] Mode1Rooms;
+	public GameObject[] Mode2Rooms;
+	public GameObject[] Mode3Rooms;
+	public List<GameObject> currentRooms;
+	private float screenWidthInPoints;
+	public GameObject MyCurrentRoom;
+	int i;
+
+	// Use this for initialization
+	void Start () {
+
+		// If GameMode is not 1, 2 or 3, availableRooms keeps whatever was assigned in the
+		// inspector.
+		if (PlayerPrefs.GetInt ("GameMode") == 1) {
+			availableRooms = Mode1Rooms;
+		}
+		else  if (PlayerPrefs.GetInt ("GameMode") == 2) {
+			availableRooms = Mode2Rooms;
+		}else if (PlayerPrefs.GetInt ("GameMode") == 3) {
+			availableRooms = Mode3Rooms;
+		}
+
+		// Width is derived from the orthographic size, e.g. size 5 and aspect 1.5 give 10 * 1.5 =
+		// 15 units.
+		float height = 2f * Camera.main.orthographicSize;
+		screenWidthInPoints = height * Camera.main.aspect;
+	}
+
+	private void AddRoom(float farhtestRoomEndX)
+	{
+		int randomRoomIndex = UnityEngine.Random.Range(0, availableRooms.Length);
+		GameObject room = (GameObject)Instantiate(availableRooms[randomRoomIndex]);
+		// The 196.45 added to the floor's z scale sets the spacing between pieces; it is not used
+		// when widths are measured in GenerateRoomIfRequired.
+		float roomWidth = room.transform.FindChild("floor").localScale.z+196.45f;
+			float roomCenter = farhtestRoomEndX + roomWidth * 0.5f;
+		room.transform.position = new Vector3 (0, 0, roomCenter);
+		currentRooms.Add(room);  
+		i++;
+
+	}
+
+	private void FixedUpdate () {
+		
+		if (Input.GetKeyDown (KeyCode.C)) {
+			availableRooms = null;
+
+		
+			availableRooms = Mode2Rooms;
+		}
+
+		GenerateRoomIfRequired();
+	}
+
+	private void GenerateRoomIfRequired()
+	{
+		
+		List<GameObject> roomsToRemove = new List<GameObject>();  
+
+		bool addRooms = true;  
+		// Positions here are measured along z even though the names say X.
+		float playerZ = transform.position.z;  
+		float removeRoomX = playerZ - screenWidthInPoints;  
+		float addRoomX = playerZ + screenWidthInPoints;  
+		// Starts at 0, so with no current rooms the first room is placed with its start at z = 0.
+		float farhtestRoomEndX = 0;  
+
+		foreach (var room in currentRooms)    
+		{      
+			float roomWidth = room.transform.FindChild("floor").localScale.z;  
+			float roomStartX = room.transform.position.z - (roomWidth * 0.5f);
+			float roomEndX = roomStartX + roomWidth;  
+
+			// Any room starting beyond the look-ahead distance means the road is long enough and
+			// no room is added this step.
+			if (roomStartX > addRoomX)
+				{
+					addRooms = false; 
+				}
+			if (roomEndX < removeRoomX)
+				{
+					roomsToRemove.Add(room); 
+				}
+
+			farhtestRoomEndX = Mathf.Max(farhtestRoomEndX, roomEndX);  
+		 }  
+
+		// Removal is done after the loop because currentRooms cannot be changed while it is being
+		// enumerated.
+		foreach (var room in roomsToRemove)  
+		{  
+			currentRooms.Remove(room);  
+			Destroy(room); 
+		}  
+
+		if (addRooms)  
+		{  
+			// At most one room is added per FixedUpdate, so a large gap fills over several physics
+			// steps.
+			AddRoom(farhtestRoomEndX);  
+		} 
+
+	}
+}
