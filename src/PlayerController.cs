@@ -57,7 +57,7 @@ public class PlayerController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-       
+        Instance = this;
         IsGameOver = false;
         IsGameStarted = false;
     

@@ -7,8 +7,7 @@ public class Roadswip : MonoBehaviour
 
     private void OnTriggerEnter(Collider col)
     {
-        // This matches the tag exactly, so while the car is tagged "PlayerGuard" no road moves.
-        if (col.gameObject.tag == "Player")
+        if (col.gameObject.tag == "Player" || col.gameObject.tag == "PlayerGuard")
         {
             print("Road Change");
             change();
