@@ -99,7 +99,7 @@ static class Scenes
 		GameObject[] Rooms(int mode)
 		{
 			var room = Make("Mode" + mode + "Room", prefabs);
-			Make("floor", room).transform.localScale = new Vector3(12, 1, 200);
+			Make("floor", room).transform.localScale = new Vector3(12, 1, 400);
 			void Item(string tag, float x, float z)
 			{
 				var item = Make(tag, room, x, z);
@@ -108,12 +108,12 @@ static class Scenes
 				Add<Collider>(item, "size", Vector3.one);
 				Add<CoinsTrigger>(item, "CoinsCollect", coinClip);
 			}
-			foreach (float z in new[] { -60f, -55f, -50f })
+			foreach (float z in new[] { -160f, -155f, -150f })
 				Item("Coins", new[] { -209f, -213f, -205f }[mode - 1], z);
-			foreach (var (tag, z) in new[] { ("Magnet", -40f), ("Shield", -25f), ("Turbo", -10f), ("Timer", 5f) })
+			foreach (var (tag, z) in new[] { ("Magnet", -140f), ("Shield", -125f), ("Turbo", -110f), ("Timer", -95f) })
 				Item(tag, -209, z);
-			Item("Coins", -205, 20);
-			Item("Coins", -205, 30);
+			Item("Coins", -205, -80);
+			Item("Coins", -205, -70);
 			return new[] { room };
 		}
 		GameObject[] mode1 = Rooms(1);
