@@ -243,8 +243,9 @@ public class MainMenuManager : MonoBehaviour
                     MenuPanels[i].SetActive(false);
                 }
             }
-            PlayerPrefs.SetInt("MaxSpeed", PlayerPrefs.GetInt("Car" + (PlayerPrefs.GetInt("SelectedCar") + 1) + "MaxSpeed"));
-            PlayerPrefs.SetInt("Turbo", PlayerPrefs.GetInt("Car" + (PlayerPrefs.GetInt("SelectedCar") + 1) + "Turbo"));
+            string car = "Car" + (PlayerPrefs.GetInt("SelectedCar") + 1);
+            PlayerPrefs.SetInt("MaxSpeed", PlayerPrefs.GetInt(car + "MaxSpeed"));
+            PlayerPrefs.SetInt("Turbo", PlayerPrefs.GetInt(car + "Turbo"));
             // Panel 2 is activated in the same frame that scene build index 1 starts loading.
             SceneManager.LoadScene(1);
         }
