@@ -59,7 +59,7 @@ public class CoinsTrigger : MonoBehaviour {
 	void OnTriggerEnter(Collider Other)
 	{
 		
-		if (gameObject.tag == "Coins") {
+		if (gameObject.tag == "Coins" && !IsGetCoin) {
 			if (Other.gameObject.tag == "Player" || Other.gameObject.tag == "PlayerGuard") {
 				IsGetCoin = true;
 				GamePlayManager.Instance.CoinsCount++;

@@ -47,7 +47,8 @@ public class GroundController : MonoBehaviour {
 
 	}
 
-	private void FixedUpdate () {
+	// Key-down holds for one frame only, so it is polled in Update, which runs every frame.
+	void Update () {
 		
 		if (Input.GetKeyDown (KeyCode.C)) {
 			availableRooms = null;
@@ -55,7 +56,9 @@ public class GroundController : MonoBehaviour {
 		
 			availableRooms = Mode2Rooms;
 		}
+	}
 
+	private void FixedUpdate () {
 		GenerateRoomIfRequired();
 	}
 

@@ -362,6 +362,11 @@ public class MainMenuManager : MonoBehaviour
                 MenuPanels[0].SetActive(true);
               
             }
+            else if (MenuPanels[3].activeSelf || MenuPanels[4].activeSelf)
+            {
+                MenuPanels[3].SetActive(false);
+                MenuPanels[4].SetActive(false);
+            }
             else if (MenuPanels[0].activeSelf && !MenuPanels[5].activeSelf&&!MenuPanels[6].activeSelf)
             {
                 MenuPanels[5].SetActive(true);

@@ -162,6 +162,8 @@ public class MenuTests : HostTest
 		Do("key Escape", "click No");
 		Assert.Equal(new[] { "MainPanel" }, ActivePanels);
 		Assert.False(Engine.quit);
+		Do("click Settings", "key Escape", "click Credits", "key Escape");
+		Assert.Equal(new[] { "MainPanel" }, ActivePanels);
 		Do("key Escape", "click Yes");
 		Assert.True(Engine.quit);
 	}
