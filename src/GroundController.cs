@@ -33,14 +33,14 @@ public class GroundController : MonoBehaviour {
 		screenWidthInPoints = height * Camera.main.aspect;
 	}
 
-	private void AddRoom(float farhtestRoomEndX)
+	private void AddRoom(float farthestRoomEndZ)
 	{
 		int randomRoomIndex = UnityEngine.Random.Range(0, availableRooms.Length);
 		GameObject room = (GameObject)Instantiate(availableRooms[randomRoomIndex]);
 		// The 196.45 added to the floor's z scale sets the spacing between pieces; it is not used
 		// when widths are measured in GenerateRoomIfRequired.
 		float roomWidth = room.transform.FindChild("floor").localScale.z+196.45f;
-			float roomCenter = farhtestRoomEndX + roomWidth * 0.5f;
+			float roomCenter = farthestRoomEndZ + roomWidth * 0.5f;
 		room.transform.position = new Vector3 (0, 0, roomCenter);
 		currentRooms.Add(room);  
 		i++;
@@ -68,31 +68,30 @@ public class GroundController : MonoBehaviour {
 		List<GameObject> roomsToRemove = new List<GameObject>();  
 
 		bool addRooms = true;  
-		// Positions here are measured along z even though the names say X.
 		float playerZ = transform.position.z;  
-		float removeRoomX = playerZ - screenWidthInPoints;  
-		float addRoomX = playerZ + screenWidthInPoints;  
+		float removeRoomZ = playerZ - screenWidthInPoints;  
+		float addRoomZ = playerZ + screenWidthInPoints;  
 		// Starts at 0, so with no current rooms the first room is placed with its start at z = 0.
-		float farhtestRoomEndX = 0;  
+		float farthestRoomEndZ = 0;  
 
 		foreach (var room in currentRooms)    
 		{      
 			float roomWidth = room.transform.FindChild("floor").localScale.z;  
-			float roomStartX = room.transform.position.z - (roomWidth * 0.5f);
-			float roomEndX = roomStartX + roomWidth;  
+			float roomStartZ = room.transform.position.z - (roomWidth * 0.5f);
+			float roomEndZ = roomStartZ + roomWidth;  
 
 			// Any room starting beyond the look-ahead distance means the road is long enough and
 			// no room is added this step.
-			if (roomStartX > addRoomX)
+			if (roomStartZ > addRoomZ)
 				{
 					addRooms = false; 
 				}
-			if (roomEndX < removeRoomX)
+			if (roomEndZ < removeRoomZ)
 				{
 					roomsToRemove.Add(room); 
 				}
 
-			farhtestRoomEndX = Mathf.Max(farhtestRoomEndX, roomEndX);  
+			farthestRoomEndZ = Mathf.Max(farthestRoomEndZ, roomEndZ);  
 		 }  
 
 		// Removal is done after the loop because currentRooms cannot be changed while it is being
@@ -107,7 +106,7 @@ public class GroundController : MonoBehaviour {
 		{  
 			// At most one room is added per FixedUpdate, so a large gap fills over several physics
 			// steps.
-			AddRoom(farhtestRoomEndX);  
+			AddRoom(farthestRoomEndZ);  
 		} 
 
 	}
