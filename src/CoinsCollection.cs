@@ -16,10 +16,10 @@ public class CoinsCollection : MonoBehaviour {
 	{
 		float speed = 100f;
 		float radius = 10f;
-		int layerMask = LayerMask.NameToLayer("Coins");
+		int coinsLayer = LayerMask.NameToLayer("Coins");
 		Vector3 position = transform.position;
 		// LayerMask.NameToLayer returns a layer index, so it is shifted into a bit mask here.
-		Collider[] m_Colliders = Physics.OverlapSphere (position, radius, 1 << layerMask);
+		Collider[] m_Colliders = Physics.OverlapSphere (position, radius, 1 << coinsLayer);
 			
 			foreach(var target in m_Colliders)
 			{

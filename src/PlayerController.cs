@@ -275,10 +275,10 @@ public class PlayerController : MonoBehaviour
         float coinSpeed = 100;
         float radius = 10;
 
-        int layerMask = LayerMask.NameToLayer("Coins");
+        int coinsLayer = LayerMask.NameToLayer("Coins");
         Vector3 playerPosition = transform.position;
 
-        Collider[] coinHits = Physics.OverlapSphere(playerPosition, radius, 1 << layerMask);
+        Collider[] coinHits = Physics.OverlapSphere(playerPosition, radius, 1 << coinsLayer);
     
 
         foreach (Collider coinCollider in coinHits)
