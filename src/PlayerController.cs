@@ -99,9 +99,9 @@ public class PlayerController : MonoBehaviour
         }
         else
         {
-            PausedText.text = Mathf.RoundToInt(carHits).ToString()+" / "+(GamePlayManager.Instance.TotalCarsHit * PlayerPrefs.GetInt("HitsMissionsCompleted")).ToString() ;
+            PausedText.text = carHits.ToString()+" / "+(GamePlayManager.Instance.TotalCarsHit * PlayerPrefs.GetInt("HitsMissionsCompleted")).ToString() ;
             RunGoalText.text = "HIT "+(GamePlayManager.Instance.TotalCarsHit * PlayerPrefs.GetInt("HitsMissionsCompleted")).ToString()+" CARS";
-            DistCoveredText.text = Mathf.RoundToInt( carHits).ToString() + " / " + (GamePlayManager.Instance.TotalCarsHit * PlayerPrefs.GetInt("HitsMissionsCompleted")).ToString() ;
+            DistCoveredText.text = carHits.ToString() + " / " + (GamePlayManager.Instance.TotalCarsHit * PlayerPrefs.GetInt("HitsMissionsCompleted")).ToString() ;
 
         }
         if (PlayerPrefs.GetInt("Missions") == 0)

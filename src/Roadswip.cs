@@ -15,7 +15,6 @@ public class Roadswip : MonoBehaviour
     }
     public void change()
     {
-        GameObject otherbg = otherRoadBlock;
         // This moves the other block BlockDistance along its own local z.
         otherRoadBlock.transform.Translate(0f, 0f, BlockDistance);
     }
