@@ -14,10 +14,10 @@ public class GamePlayTests : HostTest
 		Do("click PlayMode1", "click PlayCalled", "run 1");
 	}
 
-	static GameObject[] Traffic() => Engine.Objects.Where(o => o.GetComponent<trafficCar>() != null).ToArray();
+	static GameObject[] TrafficCars() => Engine.Objects.Where(o => o.GetComponent<trafficCar>() != null).ToArray();
 
 	[Fact]
-	public void G1_RunStart()
+	public void RunStart()
 	{
 		PlayerPrefs.SetInt("SelectedCar", 1);
 		Play();
@@ -29,7 +29,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G2_Drive()
+	public void Drive()
 	{
 		Play();
 		Assert.Equal(1, Car.Speed);
@@ -42,7 +42,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G3_SteerWithKeysAndButtonsOnTheRoad()
+	public void SteerWithKeysAndButtonsOnTheRoad()
 	{
 		Play();
 		PlayerPrefs.SetInt("Controls", 0);
@@ -55,7 +55,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G3_TiltSteersAndButtonsAreIgnoredWhileTiltIsOn()
+	public void TiltSteersAndButtonsAreIgnoredWhileTiltIsOn()
 	{
 		Play();
 		Do("hold Right 30");
@@ -65,7 +65,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G4_RoadPieces()
+	public void RoadPieces()
 	{
 		Play();
 		var rooms = Get<GroundController>("Player").currentRooms;
@@ -80,7 +80,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G5_RoadBlocksLeapAheadAlsoWhileShielded()
+	public void RoadBlocksLeapAheadAlsoWhileShielded()
 	{
 		Play();
 		RunUntil(() => Z > 100);
@@ -92,7 +92,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G6_Camera()
+	public void Camera()
 	{
 		Play();
 		PlayerPrefs.SetInt("Controls", 0);
@@ -103,7 +103,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G7_Coins()
+	public void Coins()
 	{
 		Play();
 		GameObject coin = Engine.Objects.First(o => o.tag == "Coins");
@@ -117,7 +117,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G7_CoinsLeftBehindAreRemoved()
+	public void CoinsLeftBehindAreRemoved()
 	{
 		Play();
 		PlayerPrefs.SetInt("Controls", 0);
@@ -129,7 +129,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G8_Magnet()
+	public void Magnet()
 	{
 		Play();
 		RunUntil(() => Car.IsMagnetActive);
@@ -143,7 +143,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G9_Shield()
+	public void Shield()
 	{
 		Play();
 		PlayerPrefs.SetInt("Controls", 0);
@@ -158,7 +158,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G9_TagStaysGuardedWhileTurboOutlastsTheShield()
+	public void TagStaysGuardedWhileTurboOutlastsTheShield()
 	{
 		Play();
 		RunUntil(() => Car.IsShieldActive);
@@ -170,7 +170,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G10_Turbo()
+	public void Turbo()
 	{
 		PlayerPrefs.SetInt("Car1Turbo", 2);
 		Play();
@@ -185,7 +185,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G11_TimerPickup()
+	public void TimerPickup()
 	{
 		Play();
 		float last = Game.TimeLeft, gain = 0;
@@ -199,7 +199,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G12_Checkpoint()
+	public void Checkpoint()
 	{
 		Play();
 		RunUntil(() => Z > 2000);
@@ -209,7 +209,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G13_TimeOut()
+	public void TimeOut()
 	{
 		PlayerPrefs.SetInt("Balance", 100);
 		Play();
@@ -226,7 +226,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G14_DistanceGoal()
+	public void DistanceGoal()
 	{
 		Play();
 		Do("run 1");
@@ -239,7 +239,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G14_HitGoal()
+	public void HitGoal()
 	{
 		Do("click Settings", "click Missions", "click CloseSettings");
 		Play();
@@ -252,13 +252,13 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G15_Traffic()
+	public void Traffic()
 	{
 		Play();
 		Do("run 60");
-		Assert.Contains(Traffic(), c => c.transform.position.z > Z + 250);
-		Assert.All(Traffic(), c => Assert.Contains(c.transform.position.x, new[] { -213f, -209f, -205f }));
-		Transform first = Traffic()[0].transform;
+		Assert.Contains(TrafficCars(), c => c.transform.position.z > Z + 250);
+		Assert.All(TrafficCars(), c => Assert.Contains(c.transform.position.x, new[] { -213f, -209f, -205f }));
+		Transform first = TrafficCars()[0].transform;
 		Transform magnet = GameObject.Find("Magnet").transform;
 		float carZ = first.position.z, magnetZ = magnet.position.z;
 		Do("run 6");
@@ -270,7 +270,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G16_Boost()
+	public void Boost()
 	{
 		Play();
 		Do("click Boost");
@@ -279,7 +279,7 @@ public class GamePlayTests : HostTest
 	}
 
 	[Fact]
-	public void G17_Billboard()
+	public void Billboard()
 	{
 		Play();
 		Vector3 turned = Get<ParticleSystemRenderer>("Effect").mesh.vertices[0];

@@ -11,7 +11,7 @@ public class MenuTests : HostTest
 	string[] ActivePanels => Menu.MenuPanels.Where(p => p.activeSelf).Select(p => p.name).ToArray();
 
 	[Fact]
-	public void M1_FirstLaunch()
+	public void FirstLaunch()
 	{
 		string file = Path.GetTempFileName();
 		Time.timeScale = 0;
@@ -33,7 +33,7 @@ public class MenuTests : HostTest
 	}
 
 	[Fact]
-	public void M2_Wallet()
+	public void Wallet()
 	{
 		PlayerPrefs.SetInt("Balance", 7);
 		PlayerPrefs.SetInt("XP", 8);
@@ -44,7 +44,7 @@ public class MenuTests : HostTest
 	}
 
 	[Fact]
-	public void M3_ModeChoice()
+	public void ModeChoice()
 	{
 		Do("click PlayMode4");
 		Assert.Equal(4, PlayerPrefs.GetInt("GameMode"));
@@ -53,7 +53,7 @@ public class MenuTests : HostTest
 	}
 
 	[Fact]
-	public void M4_ModeLocks()
+	public void ModeLocks()
 	{
 		Do("click PlayMode2");
 		Assert.Contains("PlayMode2: not interactable", output);
@@ -74,7 +74,7 @@ public class MenuTests : HostTest
 	}
 
 	[Fact]
-	public void M5_Play()
+	public void Play()
 	{
 		PlayerPrefs.SetInt("SelectedCar", 2);
 		Do("click PlayMode1");
@@ -87,7 +87,7 @@ public class MenuTests : HostTest
 	}
 
 	[Fact]
-	public void M6_Settings()
+	public void Settings()
 	{
 		Do("click Settings");
 		Assert.Equal(new[] { "MainPanel", "SettingsPanel" }, ActivePanels);
@@ -96,7 +96,7 @@ public class MenuTests : HostTest
 	}
 
 	[Fact]
-	public void M7_MissionsToggle()
+	public void MissionsToggle()
 	{
 		Do("click Settings", "click Missions");
 		Assert.Equal(1, PlayerPrefs.GetInt("Missions"));
@@ -107,7 +107,7 @@ public class MenuTests : HostTest
 	}
 
 	[Fact]
-	public void M8_ControlsToggle()
+	public void ControlsToggle()
 	{
 		Do("click Settings", "click Controls");
 		Assert.Equal(0, PlayerPrefs.GetInt("Controls"));
@@ -118,7 +118,7 @@ public class MenuTests : HostTest
 	}
 
 	[Fact]
-	public void M9_SoundToggle()
+	public void SoundToggle()
 	{
 		Do("click Settings");
 		output.Clear();
@@ -133,7 +133,7 @@ public class MenuTests : HostTest
 	}
 
 	[Fact]
-	public void M10_Credits()
+	public void Credits()
 	{
 		Do("click Credits");
 		Assert.Contains("CreditsPanel", ActivePanels);
@@ -142,7 +142,7 @@ public class MenuTests : HostTest
 	}
 
 	[Fact]
-	public void M11_Shop()
+	public void Shop()
 	{
 		Do("click Shop");
 		Assert.Equal(new[] { "MainPanel", "ShopPanel" }, ActivePanels);
@@ -151,7 +151,7 @@ public class MenuTests : HostTest
 	}
 
 	[Fact]
-	public void M12_Back()
+	public void Back()
 	{
 		Do("click PlayMode1", "click Back");
 		Assert.Equal(new[] { "MainPanel" }, ActivePanels);
@@ -169,7 +169,7 @@ public class MenuTests : HostTest
 	}
 
 	[Fact]
-	public void M13_CoinsForGems()
+	public void CoinsForGems()
 	{
 		Do("click Shop", "click Coins1");
 		Assert.Equal(0, PlayerPrefs.GetInt("Balance"));
